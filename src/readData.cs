@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Data;
+using System.Text;
+using System.Data.SQLite;
+using System.Configuration;
+using System.Diagnostics;
+
+namespace PrilaLio
+{
+    class ReadData
+    {
+        private string conStr = ConfigurationManager.ConnectionStrings["localConnectionString"].ConnectionString;
+        private bool checkDuplicate = false;
+        private bool duplicate = false;
+        
+
+        public ReadData()
+        {
+
+        }
+
+        /// <summary>
+        /// One line per row, fields joined by "#", each line ending in "\n".
+        /// </summary>
+        public StringBuilder select(string query)
+        {
+
+            StringBuilder sb = new StringBuilder("");
+
+            SqlConnection connection = new SqlConnection(conStr);
+            SqlCommand command = new SqlCommand(query, connection);
+            SqlDataReader reader = null;
+
+            try
+            {
+                if (connection.State != ConnectionState.Open)
+                {
+                    connection.Open();
+                }
+
+                reader = command.ExecuteReader();
+
+                if (reader.HasRows)
+                {
+                    while (reader.Read())
+                    {
+                        
+                        for (int i = 0; i < reader.FieldCount; i++)
+                        {
+                            // Null database values become empty text between separators.
+                            sb.Append(reader[i].ToString() + "#");
+                        }
+                        // Drops the "#" left after the last field, so fields "a","b" give "a#b",
+                        // not "a#b#".
+                        sb.Remove((sb.ToString().Length) - 1, 1);
+                        sb.Append('\n');
+                    }
+                }
+
+               
+
+
+
+            }
+            catch (Exception e)
+            {
+                // Only logged; rows appended before the failure are still returned, so empty
+                // output may mean no rows or an early error.
+                Debug.WriteLine(e.Message);
+            }
+            finally
+            {
+                connection.Close();
+                connection.Dispose();
+            }
+
+            return sb;
+        }
+    }
+}
