@@ -92,15 +92,18 @@ namespace PrilaLio
                             }
                         }
 
-                        // Duplicate check for the raw meter row. It matches every timestamp field
-                        // plus the value and unit. Free text is quoted through sqlText.
+                        // Duplicate check for the raw meter row. It matches every timestamp field,
+                        // the low byte that processHeighLow stores for the value, and the unit. Free
+                        // text is quoted through sqlText.
+                        Dictionary<string, Object> valueBytes = new Dictionary<string, Object>();
+                        processHeighLow(splitInput2[6], ref valueBytes);
                         comparQuery = "Select * from User_Meter_Data where userId = '"
                         + uid + "' and MeterName ='" + sqlText(meterName) + "' and Merediem = '"
                          + merediem + "' and Year='" + sqlText(splitInput2[1]) + "' and Month = '" + sqlText(splitInput2[2]) + "' and Hour = '"
                         + sqlText(splitInput2[4])
                         + "' and Day = '" + sqlText(splitInput2[3]) + "' and Minute ='"
                         + sqlText(splitInput2[5])
-                        + "' and GlucoseLowByte = '" + sqlText(splitInput2[6]) + "' and Unit ='" + sqlText(splitInput2[7]) + "'";
+                        + "' and GlucoseLowByte = '" + valueBytes["GlucoseLowByte"] + "' and Unit ='" + sqlText(splitInput2[7]) + "'";
 
                         //check if the record exists
                         recordExits = checkRcrd.checkDuplicateGlucRec(comparQuery);
