@@ -61,6 +61,7 @@ namespace PrilaLio
         public int getRecordCount(StringBuilder meterData)
         {
             data = meterData.ToString();
+            numRecords = 0;
 
             //Compares the first eight (8) bytes of the data that was received from the HID to the expected data for back data.
             eightBytes = data.Substring(strtPtr, numOfChars);
@@ -101,8 +102,7 @@ namespace PrilaLio
 
 
             // strtPtr and numRecords are static. Resetting the pointer lets the next call start at
-            // the packet start. If no header matches, the count from an earlier call is returned
-            // unchanged.
+            // the packet start. If no header matches, or the count is over 120, 0 is returned.
             strtPtr = 0;
             return numRecords;
         }
@@ -285,9 +285,11 @@ namespace PrilaLio
             if (totalRecords == numRecords)
             {
                 //Iterate through all records and save the ones that are not yet stored.
-                foreach (string record in data) {
+                foreach (string rcrd in data) {
+                    // The record's comma-separated fields, without their quotes.
+                    string[] record = rcrd.Replace("'", "").Split(',');
                     //If this record does not already exist in the user's personal data, add it 
-                    if (!checkIfRcrdExists(record))
+                    if (!checkIfRcrdExists(rcrd))
                     {
                         myClassFun.myOther.sqliteIndfo.Clear();
                         myClassFun.myOther.sqliteIndfo["userId"] = record[0];
@@ -314,7 +316,7 @@ namespace PrilaLio
                     }
 
                     //Determine if the reading is for a scheduled glucose reading.
-                    check[1] = saveDataPerUserSchedule(record);
+                    check[1] = saveDataPerUserSchedule(rcrd);
                 }
 
                 //Determines if the records returned for insertion into the database have been imported.
