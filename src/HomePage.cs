@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using System.Windows.Forms;
 
 namespace PrilaLio
@@ -8,6 +9,9 @@ namespace PrilaLio
         // USB ids the meter's HID interface is opened with.
         private const Int32 meterVendorId = 0x0483;
         private const Int32 meterProductId = 0x5750;
+        // File heads of the meters that send binary records; ExtractData decodes those.
+        private const string backwardFileHead = "F5 A5 F5 F6 F5 A5 F7 F8";
+        private const string forwardFileHead = "FA 5A F1 F2 FA 5A F3 F4";
 
         private string fName, lName, zip, meterName, unit, mType;
         private DateTime dob;
@@ -57,7 +61,24 @@ namespace PrilaLio
             if (!usbHid.checkIfImported().Equals("proceed"))
                 return;
             downloadTimer.Stop();
-            usbHid.ProcessDownloadData(ref usbHid.downloadBuf);
+            string meterData = BitConverter.ToString(usbHid.downloadBuf, 0, (int)usbHid.downloadInd).Replace('-', ' ');
+            if (meterData.StartsWith(backwardFileHead) || meterData.StartsWith(forwardFileHead))
+                importMeterData(meterData);
+            else
+                usbHid.ProcessDownloadData(ref usbHid.downloadBuf);
+        }
+
+        private void importMeterData(string meterData)
+        {
+            ExtractData extractData = new ExtractData();
+            extractData.setUserInfo(uid, meterName);
+            int numRecords = extractData.getRecordCount(new StringBuilder(meterData));
+            // Records follow the file heads and the count block, 8 bytes (24 characters) each.
+            int firstRecord = (meterData.StartsWith(backwardFileHead) ? 3 : 2) * 24;
+            if (extractData.decipherMeterData(new StringBuilder(meterData.Substring(firstRecord)), numRecords))
+                MessageBox.Show("Download OK!", "Status");
+            else
+                MessageBox.Show("Download failed! The meter's data could not be imported", "Status");
         }
     }
 }

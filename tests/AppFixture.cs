@@ -99,5 +99,18 @@ namespace PrilaLio.Tests
             File.WriteAllLines(path, reports);
             Environment.SetEnvironmentVariable("USBHID_REPORTS", path);
         }
+
+        /// <summary>
+        /// Presses Download on the home page of user 1 with the given meter, the stand-in answering
+        /// with these reports; returns the messages shown.
+        /// </summary>
+        public static List<string> download(string meter, params string[] reports)
+        {
+            if (reports.Length > 0) connect(reports);
+            HomePage home = new HomePage();
+            home.setUserInfo(1, "Ann", "Lee", "12345", new DateTime(1980, 4, 12), meter, "mg/dL", "Autocode");
+            home.Show();
+            return Ui.messages(() => Ui.find<Button>(home, "downloadBtn").PerformClick());
+        }
     }
 }

@@ -14,15 +14,6 @@ namespace PrilaLio.Tests
             Ui.closeAll();
         }
 
-        static List<string> download(string meter, params string[] reports)
-        {
-            if (reports.Length > 0) Meter.connect(reports);
-            HomePage home = new HomePage();
-            home.setUserInfo(1, "Ann", "Lee", "12345", new DateTime(1980, 4, 12), meter, "mg/dL", "Autocode");
-            home.Show();
-            return Ui.messages(() => Ui.find<Button>(home, "downloadBtn").PerformClick());
-        }
-
         static List<string> getRecords(string meter, params string[] lines)
         {
             new processUSBMeterData().getGlucoseRecords("\x01Glucose\r\n\x02" + string.Join("\r\n", lines) + "\r\n\x03\x04", 1, meter);
@@ -34,7 +25,7 @@ namespace PrilaLio.Tests
         {
             string[] dump = { Meter.header, Meter.line("1,2024,05,10,08,30,120,mg_dL"), Meter.line("2,2024,05,10,12,15,300,mg_dL"),
                 Meter.line("3,2024,05,10,18,45,5.5,mmol_L"), Meter.line("4,2024,05,10,22,05,Lo,mg_dL"), Meter.end };
-            Assert.Equal(new[] { "Download OK!" }, download("Home", dump));
+            Assert.Equal(new[] { "Download OK!" }, Meter.download("Home", dump));
 
             string meterData = "1#AM#2024#05#08#10#30#0#120#mg/dL\n1#AM#2024#05#12#10#15#1#44#mg/dL\n1#AM#2024#05#18#10#45#0#0#mmol/L\n1#AM#2024#05#22#10#05#0#0#mg/dL\n";
             string[] mg = { "2024-05-10 08:30:00 BefBreakRead=120 mg/dL 120", "2024-05-10 12:15:00 BefLunRead=300 mg/dL 300",
@@ -45,7 +36,7 @@ namespace PrilaLio.Tests
             Assert.Equal(mg, Db.readings("User_Glucose_Readings", "Home"));
             Assert.Equal(mmol, Db.readings("User_Glucose_Readings_MMOL", "Home"));
 
-            Assert.Equal(new[] { "Download OK!" }, download("Home", dump));
+            Assert.Equal(new[] { "Download OK!" }, Meter.download("Home", dump));
             Assert.Equal(meterData, Db.meterData("Home"));
             Assert.Equal(mg, Db.readings("User_Glucose_Readings", "Home"));
             Assert.Equal(mmol, Db.readings("User_Glucose_Readings_MMOL", "Home"));
@@ -55,8 +46,8 @@ namespace PrilaLio.Tests
         public void downloadTellsOfAMissingMeterOrAWrongHeader()
         {
             Environment.SetEnvironmentVariable("USBHID_REPORTS", "/nonexistent/reports.txt");
-            Assert.Equal(new[] { "Your meter is not connected. Please connect it and try again" }, download("Gone"));
-            Assert.Equal(new[] { "Header incorrect!" }, download("Bad", Meter.line("1,2024,05,10,08,30,120,mg_dL"), Meter.end));
+            Assert.Equal(new[] { "Your meter is not connected. Please connect it and try again" }, Meter.download("Gone"));
+            Assert.Equal(new[] { "Header incorrect!" }, Meter.download("Bad", Meter.line("1,2024,05,10,08,30,120,mg_dL"), Meter.end));
         }
 
         [Fact]
