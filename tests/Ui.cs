@@ -44,7 +44,7 @@ namespace PrilaLio.Tests
             closer.Start();
             act();
             DateTime end = DateTime.Now.AddSeconds(expected == 0 ? 0.3 : 10);
-            while (texts.Count < expected && DateTime.Now < end || expected == 0 && DateTime.Now < end)
+            while (DateTime.Now < end && (expected == 0 || texts.Count < expected))
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
