@@ -122,7 +122,7 @@ namespace PrilaLio
                     System.Diagnostics.Debug.WriteLine("Edit Profile, Database Exception: " + e.Message);
                     if (e.Message.StartsWith("Cannot open"))
                         MessageBox.Show("Could not access the database. Please contact Customer Care/Technical Support at 1-800-555-0100.");
-
+                    errors += "The security question/answer could not be checked. Please try again later\n";
                 }
             }
 
