@@ -227,7 +227,7 @@ namespace PrilaLio
             y[5] = tmpMinute;
 
             //Determines if the minute is a valid minute.
-            if ((Convert.ToInt32(y[5])) > 60)
+            if ((Convert.ToInt32(y[5])) > 59)
             {
                 recordValid = true;
             }
@@ -265,7 +265,7 @@ namespace PrilaLio
         {
             string glurcrd;
             bool val = false;
-            bool[] check = new bool[2];
+            bool[] check = { true, true };
             int i = 0;
             int totalRecords = 0;
             
@@ -304,22 +304,21 @@ namespace PrilaLio
                         myClassFun.myOther.sqliteIndfo["GlucoseLowByte"] = record[9];
                         myClassFun.myOther.sqliteIndfo["Unit"] = record[10];
                         
-                        check[0] = myClassFun.myOther.my_DB.insertData("User_Meter_Data", myClassFun.myOther.sqliteIndfo);
+                        check[0] &= myClassFun.myOther.my_DB.insertData("User_Meter_Data", myClassFun.myOther.sqliteIndfo);
                     }
                     //else, this record already exists in the database; no need to add it again
                     else
                     {
                         Debug.WriteLine("HID: Glucose Record already exists in the database");
-                        // An already stored record counts as success so that re-importing the same
-                        // meter data is not reported as a failure.
-                        check[0] = true;
+                        // An already stored record counts as success, so check[0] is left as it is
+                        // and re-importing the same meter data is not reported as a failure.
                     }
 
                     //Determine if the reading is for a scheduled glucose reading.
-                    check[1] = saveDataPerUserSchedule(rcrd);
+                    check[1] &= saveDataPerUserSchedule(rcrd);
                 }
 
-                //Determines if the records returned for insertion into the database have been imported.
+                //Determines if every record returned for insertion into the database has been imported.
                 if (check[0] && check[1])
                 {
                     val = true;

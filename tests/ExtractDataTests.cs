@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using PrilaLio.myClassFun;
 using Xunit;
 
 namespace PrilaLio.Tests
@@ -59,6 +60,14 @@ namespace PrilaLio.Tests
                 rec(true, 6, 12, 1, 5, 2, 10), rec(false, 6, 12, 1, 5, 3, 0), rec(true, 6, 1, 1, 5, 255, 255), rec(false, 6, 1, 1, 5, 0, 90), rec(true, 6, 11, 1, 5, 0, 95))));
             Assert.Equal(new[] { "2024-06-01 12:05:00 BefLunRead=522 mg/dL 522", "2024-06-01 00:05:00 Night=Hi mg/dL 0", "2024-06-01 13:05:00 BefLunRead=Hi mg/dL 0",
                 "2024-06-01 01:05:00 Night=90 mg/dL 90", "2024-06-01 23:05:00 Night=95 mg/dL 95" }, Db.readings("User_Glucose_Readings", "Clock"));
+        }
+
+        [Fact]
+        public void aFailedInsertOfAnEarlierRecordFailsTheDownload()
+        {
+            myOther.my_DB.runConnect("create trigger refuse before insert on User_Glucose_Readings when new.Reading = 120 begin select raise(abort, 'refused'); end");
+            try { Assert.Equal(new[] { failed }, Meter.download("Refused", packet(2, three[0], three[1]))); }
+            finally { myOther.my_DB.runConnect("drop trigger refuse"); }
         }
 
         [Fact]
