@@ -31,10 +31,12 @@ namespace PrilaLio
 
         public bool getGlucoseRecords(string usbMeterData, int uid, string meterName)
         {
-            // Returns true only when the last meter-data step and the last reading-table step both
-            // succeeded. success and dataUploaded are instance fields that are not reset here, so
-            // input with no eight-field lines returns whatever earlier calls on this instance left
-            // (false on the first call).
+            // Returns true only when every record's meter-data step and reading-table step
+            // succeeded; input with no eight-field lines returns false. success and dataUploaded
+            // are instance fields, so they are reset here for each call.
+            success = new bool[2];
+            dataUploaded = false;
+            bool allSaved = true;
             bool recordExits = false;
             string comparQuery = "";
             string paddedUsbData = usbMeterData;
@@ -88,7 +90,7 @@ namespace PrilaLio
                                 gReading = splitInput2[6];
                                 // mmol/L to mg/dL multiplies by 18 and rounds to a whole number.
                                 // For example, 5.5 gives 99.
-                                glucoseReadingInMG = Math.Round(Convert.ToDouble(gReading) * 18);
+                                glucoseReadingInMG = Math.Round(Convert.ToDouble(gReading, System.Globalization.CultureInfo.InvariantCulture) * 18);
                             }
                         }
 
@@ -265,6 +267,7 @@ namespace PrilaLio
                          + timedRcrd[0] + "'";
 
 
+                        success[1] = false;
                         if (checkRcrd.checkDuplicateGlucRec(readingSelectQuery) && checkRcrd.checkDuplicateGlucRec(readingSelectQueryMmol)) 
                         {
                             success[1] = true;
@@ -302,11 +305,12 @@ namespace PrilaLio
                                 }
                             }
                         }
+                        allSaved &= success[0] && success[1];
 
                     }
                 }
             }//end for
-            if (success[0] && success[1])
+            if (allSaved && success[0] && success[1])
             {
                 dataUploaded = true;
             }

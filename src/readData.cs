@@ -66,9 +66,9 @@ namespace PrilaLio
             }
             catch (Exception e)
             {
-                // Only logged; rows appended before the failure are still returned, so empty
-                // output may mean no rows or an early error.
+                // Logged and passed on, so a failure is not taken for no rows or for all of them.
                 Debug.WriteLine(e.Message);
+                throw;
             }
             finally
             {

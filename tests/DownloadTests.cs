@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using PrilaLio.myClassFun;
 using Xunit;
@@ -35,6 +37,7 @@ namespace PrilaLio.Tests
             Assert.Equal(meterData, Db.meterData("Home"));
             Assert.Equal(mg, Db.readings("User_Glucose_Readings", "Home"));
             Assert.Equal(mmol, Db.readings("User_Glucose_Readings_MMOL", "Home"));
+            Assert.Equal("mg/dL\nmg/dL\nmmol/L\nmg/dL\n", Db.text("select Unit from User_Glucose_Readings where MeterName = 'Home' order by id"));
 
             Assert.Equal(new[] { "Download OK!" }, Meter.download("Home", dump));
             Assert.Equal(meterData, Db.meterData("Home"));
@@ -82,10 +85,21 @@ namespace PrilaLio.Tests
         }
 
         [Fact]
+        public void aDotDecimalMmolReadingKeepsItsValueUnderACommaCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try { getRecords("Comma", "1,2024,05,10,18,45,5.5,mmol_L"); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+            Assert.Equal(new[] { "2024-05-10 18:45:00 BefDinnerRead=99 mg/dL  99" }, Db.readings("User_Glucose_Readings", "Comma"));
+        }
+
+        [Fact]
         public void aReadingMissingFromOneTableIsAddedThereAlone()
         {
             getRecords("Half", "1,2024,05,10,10,00,150,mg_dL");
-            myOther.my_DB.runConnect("delete from User_Glucose_Readings_MMOL where MeterName = 'Half'");
+            myOther.my_DB.deleteData("User_Glucose_Readings_MMOL", "MeterName = 'Half'");
+            Assert.Empty(Db.readings("User_Glucose_Readings_MMOL", "Half"));
             getRecords("Half", "1,2024,05,10,10,00,150,mg_dL");
             Assert.Single(Db.readings("User_Glucose_Readings", "Half"));
             Assert.Equal(new[] { "2024-05-10 10:00:00 AfterBreakRead=8.3 mmol/L  8.3" }, Db.readings("User_Glucose_Readings_MMOL", "Half"));

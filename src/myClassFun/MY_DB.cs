@@ -314,7 +314,7 @@ namespace PrilaLio.myClassFun
                                 tb.Columns.Add(new SQLiteColumn("AfterDinnerRead", ColType.Text));
                                 tb.Columns.Add(new SQLiteColumn("Night", ColType.Text));
                                 tb.Columns.Add(new SQLiteColumn("Reading", ColType.Float));
-                                tb.Columns.Add(new SQLiteColumn("Unit", ColType.DateTime));
+                                tb.Columns.Add(new SQLiteColumn("Unit", ColType.Text));
                                 break;
 
                             // The column list is identical to User_Glucose_Readings, so code that
@@ -334,7 +334,7 @@ namespace PrilaLio.myClassFun
                                 tb.Columns.Add(new SQLiteColumn("AfterDinnerRead", ColType.Text));
                                 tb.Columns.Add(new SQLiteColumn("Night", ColType.Text));
                                 tb.Columns.Add(new SQLiteColumn("Reading", ColType.Float));
-                                tb.Columns.Add(new SQLiteColumn("Unit", ColType.DateTime));
+                                tb.Columns.Add(new SQLiteColumn("Unit", ColType.Text));
                                 break;
 
                             case "User_Meter_Data":
@@ -596,7 +596,7 @@ namespace PrilaLio.myClassFun
                         cmd.Connection = conn;
                         conn.Open();
                         SQLiteHelper sh = new SQLiteHelper(cmd);
-                        SQLiteDataReader reader = cmd.ExecuteReader();
+                        using (SQLiteDataReader reader = cmd.ExecuteReader())
                         while (reader.Read())
                         {
                             try
@@ -708,9 +708,9 @@ namespace PrilaLio.myClassFun
                     cmd.Connection = conn;
                     conn.Open();
                     System.Text.StringBuilder sb = new System.Text.StringBuilder();
-                    sb.Append("DELETE FROM = " + tableName);
+                    sb.Append("DELETE FROM " + tableName);
                     sb.Append(" WHERE ");
-                    sb.Append("PAGES = " + 999);
+                    sb.Append(connString);
                     cmd.CommandText = sb.ToString();
                     cmd.Prepare();
                     cmd.ExecuteNonQuery();
