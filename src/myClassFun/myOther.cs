@@ -10,8 +10,8 @@ namespace PrilaLio.myClassFun
     public class myOther
     {
         /// <summary>
-        /// Returns false only when a rule change reports failure; exceptions from either step are
-        /// swallowed and the result is true.
+        /// Returns false when a rule change reports failure or when copying the library or making
+        /// the database throws; an exception from the access step is swallowed.
         /// </summary>
         public static bool SetAccess(String user, string folder)
         {
@@ -61,6 +61,7 @@ namespace PrilaLio.myClassFun
             }
             catch (Exception ex)
             { 
+                return false;
             }
             return true;
         }
@@ -82,8 +83,8 @@ namespace PrilaLio.myClassFun
         
         public static bool GetBitIs32()
         {
-            // Decided by the operating system's bitness, not the running process's.
-            if (Environment.Is64BitOperatingSystem)
+            // Decided by the running process's bitness, which is the library it can load.
+            if (Environment.Is64BitProcess)
                 return false;
             else
                 return true;
@@ -165,7 +166,7 @@ namespace PrilaLio.myClassFun
             {
                 Directory.CreateDirectory(my_DB.db_String);
             }
-            my_DB.db_String = my_DB.db_String + DB_SETTING.DB_NAME;
+            my_DB.db_String = Path.Combine(my_DB.db_String, DB_SETTING.DB_NAME);
             // Tables are created only with a new file; an existing file is used as is.
             if (!File.Exists(my_DB.db_String))
             {
