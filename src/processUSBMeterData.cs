@@ -37,10 +37,9 @@ namespace PrilaLio
             success = new bool[2];
             dataUploaded = false;
             bool allSaved = true;
-            bool recordExits = false;
+            bool recordExists = false;
             string comparQuery = "";
-            string paddedUsbData = usbMeterData;
-            String[] splitInput = paddedUsbData.Split('\n');
+            String[] splitInput = usbMeterData.Split('\n');
             double glucoseReadingInMG = 0;
             String gReading = "0";
 
@@ -95,10 +94,10 @@ namespace PrilaLio
                         }
 
                         // Duplicate check for the raw meter row. It matches every timestamp field,
-                        // the low byte that processHeighLow stores for the value, and the unit. Free
+                        // the low byte that processHighLow stores for the value, and the unit. Free
                         // text is quoted through sqlText.
                         Dictionary<string, Object> valueBytes = new Dictionary<string, Object>();
-                        processHeighLow(splitInput2[6], ref valueBytes);
+                        processHighLow(splitInput2[6], ref valueBytes);
                         comparQuery = "Select * from User_Meter_Data where userId = '"
                         + uid + "' and MeterName ='" + sqlText(meterName) + "' and Merediem = '"
                          + merediem + "' and Year='" + sqlText(splitInput2[1]) + "' and Month = '" + sqlText(splitInput2[2]) + "' and Hour = '"
@@ -108,8 +107,8 @@ namespace PrilaLio
                         + "' and GlucoseLowByte = '" + valueBytes["GlucoseLowByte"] + "' and Unit ='" + sqlText(splitInput2[7]) + "'";
 
                         //check if the record exists
-                        recordExits = checkRcrd.checkDuplicateGlucRec(comparQuery);
-                        if (!recordExits) 
+                        recordExists = checkRcrd.checkDuplicateGlucRec(comparQuery);
+                        if (!recordExists) 
                         { 
                             myClassFun.myOther.sqliteIndfo.Clear();
 
@@ -124,7 +123,7 @@ namespace PrilaLio
                             myClassFun.myOther.sqliteIndfo["GlucoseHighByte"] = splitInput2[6].Substring(0, 2);
                             // Sets GlucoseHighByte and GlucoseLowByte from the numeric value,
                             // replacing the two-character prefix stored on the line above.
-                            processHeighLow(splitInput2[6], ref myClassFun.myOther.sqliteIndfo);
+                            processHighLow(splitInput2[6], ref myClassFun.myOther.sqliteIndfo);
                             myClassFun.myOther.sqliteIndfo["Unit"] = splitInput2[7];
 
                             success[0] = myClassFun.myOther.my_DB.insertData("User_Meter_Data", myClassFun.myOther.sqliteIndfo);
@@ -144,19 +143,19 @@ namespace PrilaLio
                         // if no range matches, the slot from the previous reading is kept.
                         DateTime[] schTime = getUserSchedule(uid, testDateTime);
 
-                        if (testDateTime > (DateTime)schTime[0] && testDateTime <= (DateTime)schTime[1])
+                        if (testDateTime > schTime[0] && testDateTime <= schTime[1])
                             timedRcrd[1] = "BefBreakRead";
-                        if (testDateTime > (DateTime)schTime[1] && testDateTime <= (DateTime)schTime[2])
+                        if (testDateTime > schTime[1] && testDateTime <= schTime[2])
                             timedRcrd[1] = "AfterBreakRead";
-                        if (testDateTime > (DateTime)schTime[2] && testDateTime <= (DateTime)schTime[3])
+                        if (testDateTime > schTime[2] && testDateTime <= schTime[3])
                             timedRcrd[1] = "BefLunRead";
-                        if (testDateTime > (DateTime)schTime[3] && testDateTime <= (DateTime)schTime[4])
+                        if (testDateTime > schTime[3] && testDateTime <= schTime[4])
                             timedRcrd[1] = "AfterLunRead";
-                        if (testDateTime > (DateTime)schTime[4] && testDateTime <= (DateTime)schTime[5])
+                        if (testDateTime > schTime[4] && testDateTime <= schTime[5])
                             timedRcrd[1] = "BefDinnerRead";
-                        if (testDateTime > (DateTime)schTime[5] && testDateTime <= (DateTime)schTime[6])
+                        if (testDateTime > schTime[5] && testDateTime <= schTime[6])
                             timedRcrd[1] = "AfterDinnerRead";
-                        if (testDateTime > (DateTime)schTime[6] || testDateTime <= (DateTime)schTime[0])
+                        if (testDateTime > schTime[6] || testDateTime <= schTime[0])
                             timedRcrd[1] = "Night";
 
                         // "hh" gives a 12-hour hour, so the next two lines put the 24-hour value
@@ -182,7 +181,7 @@ namespace PrilaLio
                                 myClassFun.myOther.sqliteIndfo["Date"] = timedRcrd[0];
                                 // The slot name is used as the column key, so only that meal-time
                                 // column receives the display text for this row.
-                                myClassFun.myOther.sqliteIndfo[timedRcrd[1]] = splitInput2[6].ToString() + " " + splitInput2[7];
+                                myClassFun.myOther.sqliteIndfo[timedRcrd[1]] = splitInput2[6] + " " + splitInput2[7];
                                 myClassFun.myOther.sqliteIndfo["Reading"] = glucoseReadingInMG;
                                 myClassFun.myOther.sqliteIndfo["Unit"] = splitInput2[7];
 
@@ -191,7 +190,7 @@ namespace PrilaLio
                                 myClassFun.myOther.sqliteIndfo_mmolQuery["userId"] = uid;
                                 myClassFun.myOther.sqliteIndfo_mmolQuery["MeterName"] = meterName;
                                 myClassFun.myOther.sqliteIndfo_mmolQuery["Date"] = timedRcrd[0];
-                                myClassFun.myOther.sqliteIndfo_mmolQuery[timedRcrd[1]] = splitInput2[6].ToString() + " mmol/L " ;
+                                myClassFun.myOther.sqliteIndfo_mmolQuery[timedRcrd[1]] = splitInput2[6] + " mmol/L " ;
                                 myClassFun.myOther.sqliteIndfo_mmolQuery["Reading"] = gReading;
                                 myClassFun.myOther.sqliteIndfo_mmolQuery["Unit"] = splitInput2[7];
                             }
@@ -322,9 +321,9 @@ namespace PrilaLio
         /// Splits the integer reading into base-256 bytes. For example, 300 gives a high byte of 1
         /// and a low byte of 44. Non-numeric input such as Lo or Hi stores 0 and 0.
         /// </summary>
-        private void processHeighLow(string intputVlue, ref Dictionary<string, Object> sqliteIndfo)
+        private void processHighLow(string inputValue, ref Dictionary<string, Object> sqliteIndfo)
         {
-            int usbScanHexI = 0;
+            int glucoseValue = 0;
 
 
             int ghb = 0;
@@ -332,9 +331,9 @@ namespace PrilaLio
 
             try
             {
-                usbScanHexI = Convert.ToInt32(intputVlue);
-                ghb = usbScanHexI / 256;
-                glb = usbScanHexI % 256;
+                glucoseValue = Convert.ToInt32(inputValue);
+                ghb = glucoseValue / 256;
+                glb = glucoseValue % 256;
             }catch(Exception)
             {
                 ghb = 0;
@@ -371,8 +370,7 @@ namespace PrilaLio
             StringBuilder sb = myClassFun.myOther.my_DB.selectSQL_Code(scheduleQuery);
             if (!sb.ToString().Equals(""))
             {
-                string sb_str = sb.ToString();
-                string[] splitResults = sb_str.Split('\n');
+                string[] splitResults = sb.ToString().Split('\n');
                 String[] tSchTimes = splitResults[0].Split('#');
 
                 c = 0;
