@@ -157,96 +157,92 @@ namespace PrilaLio
         private string decodeData(string record)
         {
             string data = "";
-            bool recordValid = false;
-            string[] y = new string[9];
+            bool recordInvalid = false;
+            string[] fields = new string[9];
 
             //Converts the first byte of HEX data to binary and ensures that the binary representation of HEX data has at least 8 bits
-            string x = Convert.ToString(Convert.ToInt32(record.Substring(0, 2), 16), 2);
+            string firstByteBits = Convert.ToString(Convert.ToInt32(record.Substring(0, 2), 16), 2);
             
             // Convert.ToString(n, 2) drops leading zeros; a byte never exceeds eight bits, so the
             // loop ends.
-            while(x.Length != 8)
+            while(firstByteBits.Length != 8)
             {
-                x = "0" + x;
+                firstByteBits = "0" + firstByteBits;
             }
 
             //Converts bit 0 of the byte to the integer value - either PM or AM.
-            if (x.Substring(0, 1).Equals("0"))
-                y[0] = "AM";
+            if (firstByteBits.Substring(0, 1).Equals("0"))
+                fields[0] = "AM";
             else
-                y[0] = "PM";
+                fields[0] = "PM";
 
             //Converts bits 1-7 of the byte to the binary value of the year.
-            y[1] = Convert.ToString(Convert.ToInt32(x.Substring(1, 7), 2));
-            if (y[1].Length == 2)
-                y[1] = "20" + y[1];
-            if (y[1].Length == 1)
-                y[1] = "200" + y[1];
+            fields[1] = Convert.ToString(Convert.ToInt32(firstByteBits.Substring(1, 7), 2));
+            if (fields[1].Length == 2)
+                fields[1] = "20" + fields[1];
+            if (fields[1].Length == 1)
+                fields[1] = "200" + fields[1];
 
             //Converts the second byte of data, into binary data.
-            string b = Convert.ToString(Convert.ToInt32(record.Substring(3, 2), 16), 2);
+            string secondByteBits = Convert.ToString(Convert.ToInt32(record.Substring(3, 2), 16), 2);
             
             //Pads the binary data to 8 bits.
-            while(b.Length != 8)
+            while(secondByteBits.Length != 8)
             {
-                b = "0" + b;
+                secondByteBits = "0" + secondByteBits;
             }
             
             //Determines the month from the four bits that define month from the binary data.
-            y[2] = Convert.ToString(Convert.ToInt32(b.Substring(0, 4), 2));
+            fields[2] = Convert.ToString(Convert.ToInt32(secondByteBits.Substring(0, 4), 2));
 
             //Determines if the month is a valid month.
-            if (Convert.ToInt32(y[2]) > 12 || (Convert.ToInt32(y[2])) == 0)
+            if (Convert.ToInt32(fields[2]) > 12 || (Convert.ToInt32(fields[2])) == 0)
             {
-                // Setting recordValid to true marks the record as rejected; a rejected record
+                // Setting recordInvalid to true marks the record as rejected; a rejected record
                 // decodes to an empty string.
-                recordValid = true;
+                recordInvalid = true;
             }
 
             //Determines the hour from the four bits that define hour from the binary data.
-            y[3] = Convert.ToString(Convert.ToInt32(b.Substring(4, 4), 2));
+            fields[3] = Convert.ToString(Convert.ToInt32(secondByteBits.Substring(4, 4), 2));
 
             //Determines if the hour is a valid hour.
-            if ((Convert.ToInt32(y[3])) > 12 || (Convert.ToInt32(y[3])) == 0)
+            if ((Convert.ToInt32(fields[3])) > 12 || (Convert.ToInt32(fields[3])) == 0)
             {
-                recordValid = true;
+                recordInvalid = true;
             }
 
             //Determines the day from the third byte of data.
-            string tmpDay = Convert.ToString(System.Int32.Parse(record.Substring(6, 2), System.Globalization.NumberStyles.HexNumber));
-            y[4] = tmpDay;
+            fields[4] = Convert.ToString(System.Int32.Parse(record.Substring(6, 2), System.Globalization.NumberStyles.HexNumber));
 
             //Determines if the day is a valid day.
-            if ((Convert.ToInt32(y[4])) > 31 || (Convert.ToInt32(y[4])) == 0)
+            if ((Convert.ToInt32(fields[4])) > 31 || (Convert.ToInt32(fields[4])) == 0)
             {
-                recordValid = true;
+                recordInvalid = true;
             }
 
             //Determines the minute from the fourth byte of data.
-            string tmpMinute = Convert.ToString(System.Int32.Parse(record.Substring(9, 2), System.Globalization.NumberStyles.HexNumber));
-            y[5] = tmpMinute;
+            fields[5] = Convert.ToString(System.Int32.Parse(record.Substring(9, 2), System.Globalization.NumberStyles.HexNumber));
 
             //Determines if the minute is a valid minute.
-            if ((Convert.ToInt32(y[5])) > 59)
+            if ((Convert.ToInt32(fields[5])) > 59)
             {
-                recordValid = true;
+                recordInvalid = true;
             }
 
             //Determines the measurement value and validity of the glucose reading.
-            string tmpMeasurementHigh = Convert.ToString(System.Int32.Parse(record.Substring(12, 2), System.Globalization.NumberStyles.HexNumber));
-            y[6] = tmpMeasurementHigh;
-            string tmpMeasurementLow = Convert.ToString(System.Int32.Parse(record.Substring(15, 2), System.Globalization.NumberStyles.HexNumber));
-            y[7] = tmpMeasurementLow;
+            fields[6] = Convert.ToString(System.Int32.Parse(record.Substring(12, 2), System.Globalization.NumberStyles.HexNumber));
+            fields[7] = Convert.ToString(System.Int32.Parse(record.Substring(15, 2), System.Globalization.NumberStyles.HexNumber));
 
             //If the data is valid, it is formatted into a single string for insertion into the database.
-            if (!recordValid)
+            if (!recordInvalid)
             {
                 // Fields are joined with ',' so later code can split the record on commas: token 0
                 // is uid followed by a quote, tokens 2 to 9 are each wrapped in single quotes, and
                 // token 10 is 'mg/dL'. checkIfRcrdExists and saveDataPerUserSchedule strip those
                 // quotes with Substring(1, ...), so meterName must contain no comma or every later
                 // token shifts.
-                data = uid+"','" + meterName + "','" + y[0] + "','" + y[1] + "','" + y[2] + "','" + y[3] + "','" + y[4] + "','" + y[5] + "','" + y[6] + "','" + y[7]+"','"+"mg/dL'";
+                data = uid+"','" + meterName + "','" + fields[0] + "','" + fields[1] + "','" + fields[2] + "','" + fields[3] + "','" + fields[4] + "','" + fields[5] + "','" + fields[6] + "','" + fields[7]+"','"+"mg/dL'";
                 ++index;
             }
 
@@ -263,7 +259,6 @@ namespace PrilaLio
         //This function uploads deciphered data to the local database.
         public bool uploadDataToDB(string[] data)
         {
-            string glurcrd;
             bool val = false;
             bool[] check = { true, true };
             int i = 0;
@@ -343,9 +338,7 @@ namespace PrilaLio
             string query = "";
             bool check = false;
             
-            string tmp = record;
-            string[] tokenRecord;
-            tokenRecord = tmp.Split(',');
+            string[] tokenRecord = record.Split(',');
             
             //query to see the meter's backup
             query = "Select * from User_Meter_Data where userId = '" + uid + "' and MeterName ='" + escapeSql(meterName) + "' and Merediem = '" + tokenRecord[2].Substring(1, 2) + "' and Year='" + tokenRecord[3].Substring(1, 4) + "' and Month = '" + tokenRecord[4].Substring(1, tokenRecord[4].Length - 2) + "' and Hour = '" + tokenRecord[5].Substring(1, tokenRecord[5].Length - 2) + "' and Day = '" + tokenRecord[6].Substring(1, tokenRecord[6].Length - 2) + "' and Minute ='" + tokenRecord[7].Substring(1, tokenRecord[7].Length - 2) + "' and GlucoseHighByte ='" + tokenRecord[8].Substring(1, tokenRecord[8].Length - 2) + "' and GlucoseLowByte = '" + tokenRecord[9].Substring(1, tokenRecord[9].Length - 2) + "'";
@@ -380,14 +373,12 @@ namespace PrilaLio
         {
             bool val = false;
             string query = "";
-            int chkreading = 0;
+            int highByte = 0;
             string[] scheduleReading = new string[2];
 
             //turn record in string format to array then retrieve item as needed
-            string tmp = record;
-            string[] tokenRecord;
-            tokenRecord = tmp.Split(',');
-            string month = "", year = "", meridiem = "";
+            string[] tokenRecord = record.Split(',');
+            string hiLo = "", year = "", mmolReading = "";
 
             //Convert Meridiem
             if (tokenRecord[2].Substring(1, 2).Equals("PM"))
@@ -403,62 +394,62 @@ namespace PrilaLio
                 tokenRecord[5] = "'0'";
 
             //convert to date from individual record determine when it was taken
-            DateTime rcrdDate = new DateTime(Convert.ToInt32(tokenRecord[3].Substring(1, 4)), Convert.ToInt32(tokenRecord[4].Substring(1, tokenRecord[4].Length - 2)), Convert.ToInt32(tokenRecord[6].Substring(1, tokenRecord[6].Length - 2)), Convert.ToInt32(tokenRecord[5].Substring(1, tokenRecord[5].Length - 2)), Convert.ToInt32(tokenRecord[7].Substring(1, tokenRecord[7].Length - 2)), 0); ;
+            DateTime rcrdDate = new DateTime(Convert.ToInt32(tokenRecord[3].Substring(1, 4)), Convert.ToInt32(tokenRecord[4].Substring(1, tokenRecord[4].Length - 2)), Convert.ToInt32(tokenRecord[6].Substring(1, tokenRecord[6].Length - 2)), Convert.ToInt32(tokenRecord[5].Substring(1, tokenRecord[5].Length - 2)), Convert.ToInt32(tokenRecord[7].Substring(1, tokenRecord[7].Length - 2)), 0);
 
             //get the reading from records
-            int tmpVal = int.Parse(tokenRecord[9].Substring(1, tokenRecord[9].Length - 2));
-            chkreading = int.Parse(tokenRecord[8].Substring(1, tokenRecord[8].Length - 2));
+            int reading = int.Parse(tokenRecord[9].Substring(1, tokenRecord[9].Length - 2));
+            highByte = int.Parse(tokenRecord[8].Substring(1, tokenRecord[8].Length - 2));
             // For high bytes 0 to 2 the reading is high * 256 + low, e.g. high 1 and low 44 give
             // 300 mg/dL.
-            if (chkreading == 1)
+            if (highByte == 1)
             {
-                tmpVal = tmpVal + 256;
+                reading = reading + 256;
             }
-            if (chkreading == 2)
+            if (highByte == 2)
             {
-                tmpVal = tmpVal + 512;
+                reading = reading + 512;
             }
 
             // A high byte of 3 or more means "Hi" and 0/0 means "Lo". In both cases Reading is
             // stored as 0 and the period column gets "Hi mg/dL" or "Lo mmol/L" instead of a
             // number.
-            if ((chkreading == 255 && tmpVal == 255) || chkreading >= 3)
+            if ((highByte == 255 && reading == 255) || highByte >= 3)
             {
-                tmpVal = 0;
-                meridiem = "0";
-                month = "Hi";
+                reading = 0;
+                mmolReading = "0";
+                hiLo = "Hi";
             }
-            if (chkreading == 0 && tmpVal == 0)
+            if (highByte == 0 && reading == 0)
             {
-                tmpVal = 0;
-                meridiem = "0";
-                month = "Lo";
+                reading = 0;
+                mmolReading = "0";
+                hiLo = "Lo";
             }
 
-            // meridiem is reused here to hold the mmol/L value, 18 mg/dL to 1 mmol/L, rounded to
+            // mmolReading gets the mmol/L value, 18 mg/dL to 1 mmol/L, rounded to
             // one decimal, e.g. 300 / 18 = 16.67, stored as 16.7. This overwrites the "0" set in
             // the Hi/Lo branches above.
-            meridiem = Convert.ToString(Math.Round(Convert.ToDouble(tmpVal) / 18, 1));
+            mmolReading = Convert.ToString(Math.Round(Convert.ToDouble(reading) / 18, 1));
             // Cultures with a comma decimal separator print "16,7"; replacing the comma keeps the
             // stored text the same on every machine.
-            if (Convert.ToString(meridiem).Contains(','))
+            if (mmolReading.Contains(','))
             {
-                meridiem = meridiem.Replace(',', '.');
+                mmolReading = mmolReading.Replace(',', '.');
             }
 
             //get database of user's schedule
-            DateTime []schedUsrTyme = getUserSchedule(rcrdDate);
+            DateTime []scheduleTimes = getUserSchedule(rcrdDate);
 
             //date in sqlite takes ISO8601 to YYYY-MM-DD HH:MM:SS
-            if (rcrdDate > schedUsrTyme[0] && rcrdDate <= schedUsrTyme[1]) scheduleReading[1] = "BefBreakRead";
-            if (rcrdDate > schedUsrTyme[1] && rcrdDate <= schedUsrTyme[2]) scheduleReading[1] = "AfterBreakRead";
-            if (rcrdDate > schedUsrTyme[2] && rcrdDate <= schedUsrTyme[3]) scheduleReading[1] = "BefLunRead";
-            if (rcrdDate > schedUsrTyme[3] && rcrdDate <= schedUsrTyme[4]) scheduleReading[1] = "AfterLunRead";
-            if (rcrdDate > schedUsrTyme[4] && rcrdDate <= schedUsrTyme[5]) scheduleReading[1] = "BefDinnerRead";
-            if (rcrdDate > schedUsrTyme[5] && rcrdDate <= schedUsrTyme[6]) scheduleReading[1] = "AfterDinnerRead";
+            if (rcrdDate > scheduleTimes[0] && rcrdDate <= scheduleTimes[1]) scheduleReading[1] = "BefBreakRead";
+            if (rcrdDate > scheduleTimes[1] && rcrdDate <= scheduleTimes[2]) scheduleReading[1] = "AfterBreakRead";
+            if (rcrdDate > scheduleTimes[2] && rcrdDate <= scheduleTimes[3]) scheduleReading[1] = "BefLunRead";
+            if (rcrdDate > scheduleTimes[3] && rcrdDate <= scheduleTimes[4]) scheduleReading[1] = "AfterLunRead";
+            if (rcrdDate > scheduleTimes[4] && rcrdDate <= scheduleTimes[5]) scheduleReading[1] = "BefDinnerRead";
+            if (rcrdDate > scheduleTimes[5] && rcrdDate <= scheduleTimes[6]) scheduleReading[1] = "AfterDinnerRead";
             // Anything after the last time or at or before the first time of the same day is
             // Night.
-            if (rcrdDate > schedUsrTyme[6] || rcrdDate <= schedUsrTyme[0]) scheduleReading[1] = "Night";
+            if (rcrdDate > scheduleTimes[6] || rcrdDate <= scheduleTimes[0]) scheduleReading[1] = "Night";
             // This text form is compared exactly in the duplicate query below, so it must match
             // how earlier imports stored Date.
             scheduleReading[0] = rcrdDate.ToString("yyyy-MM-dd HH:mm:ss");
@@ -466,30 +457,29 @@ namespace PrilaLio
             Debug.WriteLine("timedrcd = " + scheduleReading[0]);
 
             //check for duplicates
-            query = "Select * from User_Glucose_Readings where userId = '" + uid + "' and MeterName = '" + escapeSql(meterName) + "' and Date = '" + scheduleReading[0] + "' and Reading = '" + tmpVal + "'";
-            string alreadyExist = query;
-            bool checkrcrd = checkRcrd.checkDuplicateGlucRec(alreadyExist);
+            query = "Select * from User_Glucose_Readings where userId = '" + uid + "' and MeterName = '" + escapeSql(meterName) + "' and Date = '" + scheduleReading[0] + "' and Reading = '" + reading + "'";
+            bool checkrcrd = checkRcrd.checkDuplicateGlucRec(query);
             Debug.WriteLine(query + " : " + checkrcrd);
 
             if (!checkrcrd)
             {
-                if ((chkreading == 0 && tmpVal == 0) || (chkreading == 255 && tmpVal == 255) || chkreading >= 3)
+                if ((highByte == 0 && reading == 0) || (highByte == 255 && reading == 255) || highByte >= 3)
                 {
 
                     myClassFun.myOther.sqliteIndfo.Clear();
                     myClassFun.myOther.sqliteIndfo["userId"] = uid;
                     myClassFun.myOther.sqliteIndfo["MeterName"] = meterName;
                     myClassFun.myOther.sqliteIndfo["Date"] = scheduleReading[0];
-                    myClassFun.myOther.sqliteIndfo[scheduleReading[1]] = month + " mg/dL";
-                    myClassFun.myOther.sqliteIndfo["Reading"] = tmpVal;
+                    myClassFun.myOther.sqliteIndfo[scheduleReading[1]] = hiLo + " mg/dL";
+                    myClassFun.myOther.sqliteIndfo["Reading"] = reading;
                     myClassFun.myOther.sqliteIndfo["Unit"] = "mg/dL";
 
                     myClassFun.myOther.sqliteIndfo_mmolQuery.Clear();
                     myClassFun.myOther.sqliteIndfo_mmolQuery["userId"] = uid;
                     myClassFun.myOther.sqliteIndfo_mmolQuery["MeterName"] = meterName;
                     myClassFun.myOther.sqliteIndfo_mmolQuery["Date"] = scheduleReading[0];
-                    myClassFun.myOther.sqliteIndfo_mmolQuery[scheduleReading[1]] = month + " mmol/L";
-                    myClassFun.myOther.sqliteIndfo_mmolQuery["Reading"] = meridiem;
+                    myClassFun.myOther.sqliteIndfo_mmolQuery[scheduleReading[1]] = hiLo + " mmol/L";
+                    myClassFun.myOther.sqliteIndfo_mmolQuery["Reading"] = mmolReading;
                     myClassFun.myOther.sqliteIndfo_mmolQuery["Unit"] = "mg/dL";
                 }
                 else
@@ -499,8 +489,8 @@ namespace PrilaLio
                     myClassFun.myOther.sqliteIndfo["userId"] = uid;
                     myClassFun.myOther.sqliteIndfo["MeterName"] = meterName;
                     myClassFun.myOther.sqliteIndfo["Date"] = scheduleReading[0];
-                    myClassFun.myOther.sqliteIndfo[scheduleReading[1]] = tmpVal + " mg/dL";
-                    myClassFun.myOther.sqliteIndfo["Reading"] = tmpVal;
+                    myClassFun.myOther.sqliteIndfo[scheduleReading[1]] = reading + " mg/dL";
+                    myClassFun.myOther.sqliteIndfo["Reading"] = reading;
                     myClassFun.myOther.sqliteIndfo["Unit"] = "mg/dL";
 
 
@@ -509,8 +499,8 @@ namespace PrilaLio
                     myClassFun.myOther.sqliteIndfo_mmolQuery["userId"] = uid;
                     myClassFun.myOther.sqliteIndfo_mmolQuery["MeterName"] = meterName;
                     myClassFun.myOther.sqliteIndfo_mmolQuery["Date"] = scheduleReading[0];
-                    myClassFun.myOther.sqliteIndfo_mmolQuery[scheduleReading[1]] = meridiem + " mmol/L";
-                    myClassFun.myOther.sqliteIndfo_mmolQuery["Reading"] = meridiem;
+                    myClassFun.myOther.sqliteIndfo_mmolQuery[scheduleReading[1]] = mmolReading + " mmol/L";
+                    myClassFun.myOther.sqliteIndfo_mmolQuery["Reading"] = mmolReading;
                     myClassFun.myOther.sqliteIndfo_mmolQuery["Unit"] = "mg/dL";
                 }
 
@@ -536,7 +526,7 @@ namespace PrilaLio
         //function to fetch the user's scedule and to calculate the time range for each meal
         private DateTime [] getUserSchedule(DateTime rcrdDate)
         {
-            DateTime[] schedUsrTyme = new DateTime[7];
+            DateTime[] scheduleTimes = new DateTime[7];
             string query1 = "";
             int chk = 0;
 
@@ -551,22 +541,22 @@ namespace PrilaLio
                 for (chk = 0; chk < 7; chk++)
                 {
                     query1 = datesplit[chk + 2];
-                    schedUsrTyme[chk] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse(query1);
+                    scheduleTimes[chk] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse(query1);
                 }
             }
             else
             {
                 // Defaults used when the user has no schedule row.
-                schedUsrTyme[0] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("5:00:00");
-                schedUsrTyme[1] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("9:00:00");
-                schedUsrTyme[2] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("11:00:00");
-                schedUsrTyme[3] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("14:00:00");
-                schedUsrTyme[4] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("17:00:00");
-                schedUsrTyme[5] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("20:00:00");
-                schedUsrTyme[6] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("23:00:00");
+                scheduleTimes[0] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("5:00:00");
+                scheduleTimes[1] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("9:00:00");
+                scheduleTimes[2] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("11:00:00");
+                scheduleTimes[3] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("14:00:00");
+                scheduleTimes[4] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("17:00:00");
+                scheduleTimes[5] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("20:00:00");
+                scheduleTimes[6] = new DateTime(rcrdDate.Year, rcrdDate.Month, rcrdDate.Day) + TimeSpan.Parse("23:00:00");
             }
 
-            return schedUsrTyme;
+            return scheduleTimes;
         }
 	}
 }
