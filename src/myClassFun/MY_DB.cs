@@ -457,7 +457,6 @@ namespace PrilaLio.myClassFun
 
         public System.Text.StringBuilder selectSQL_CodeTest(string connString)
         {
-            DataTable dt = new DataTable();
             System.Text.StringBuilder dtStr = new System.Text.StringBuilder("");
             using (SQLiteConnection conn = new SQLiteConnection("data source=" + db_String + ";"))
             {
@@ -490,7 +489,6 @@ namespace PrilaLio.myClassFun
         /// </summary>
         public bool checkDuplicate(string connString)
         {
-            DataTable dt = new DataTable();
             bool ok = false;
             try
             {
@@ -525,7 +523,6 @@ namespace PrilaLio.myClassFun
         /// </summary>
         public bool checkDuplicate(string connString, ref string question, ref string answer)
         {
-            DataTable dt = new DataTable();
             bool ok = false;
             try
             {
@@ -585,7 +582,6 @@ namespace PrilaLio.myClassFun
         /// </summary>
         public System.Text.StringBuilder selectSQL_Code(string connString)
         {
-            DataTable dt = new DataTable();
             System.Text.StringBuilder dtStr = new System.Text.StringBuilder("");
             try
             {
@@ -595,7 +591,6 @@ namespace PrilaLio.myClassFun
                     {
                         cmd.Connection = conn;
                         conn.Open();
-                        SQLiteHelper sh = new SQLiteHelper(cmd);
                         using (SQLiteDataReader reader = cmd.ExecuteReader())
                         while (reader.Read())
                         {
