@@ -75,7 +75,7 @@ namespace PrilaLio
             errors = "";
             
             bool errorFound = false;
-            int endindOfPassword;
+            int passwordIndex;
            
 
             if (username.Text.Equals(""))
@@ -133,11 +133,11 @@ namespace PrilaLio
                 errorFound=true;
             else
             {
-                endindOfPassword = 0;
-                while (endindOfPassword < pwd.Text.Length)
+                passwordIndex = 0;
+                while (passwordIndex < pwd.Text.Length)
                 {
-                    if (!pwd.Text[endindOfPassword].Equals(confirmPwd.Text[endindOfPassword])) errorFound = true;
-                    endindOfPassword++;
+                    if (!pwd.Text[passwordIndex].Equals(confirmPwd.Text[passwordIndex])) errorFound = true;
+                    passwordIndex++;
                 }
 
             }

@@ -62,7 +62,7 @@ namespace PrilaLio
 
             // Each packet begins with a two-byte big-endian payload length. For example, 0x01,
             // 0x02 means 258 bytes. A packet holding fewer bytes than it declares is dropped.
-            Int32 len = data[0] * 256 + Convert.ToInt32(data[1]);
+            Int32 len = data[0] * 256 + data[1];
             if (len > data.Length - 2)
                 return;
 
