@@ -90,41 +90,41 @@ namespace PrilaLio.myClassFun
                 return true;
         }
 
-        public static bool moveDbFile(string FormDirectory, string ToDirectory, string Filter)
+        public static bool moveDbFile(string FromDirectory, string ToDirectory, string Filter)
         {
             bool result = false;
             // Returns false when the source folder is missing; nothing is copied, and any earlier
             // delete stays in effect.
-            if (Directory.Exists(FormDirectory))
+            if (Directory.Exists(FromDirectory))
             {
-                string[] Files = Directory.GetFiles(FormDirectory, Filter);//找到这个目录下的所有文件
+                string[] Files = Directory.GetFiles(FromDirectory, Filter);//找到这个目录下的所有文件
                 if (!Directory.Exists(ToDirectory))
                 {
                     Directory.CreateDirectory(ToDirectory);
                 }
                 foreach (var item in Files)
                 {
-                    var File = new FileInfo(item);//获取文件的信息
+                    var file = new FileInfo(item);//获取文件的信息
                     //FileInfo类有一个CopyTo方法来复制文件，第一个参数是目标文件名。把该文件复制到目标位置下。如果不指定覆盖第二个参数true。如果已存在则抛出异常
-                    File.CopyTo(Path.Combine(ToDirectory, File.Name));
+                    file.CopyTo(Path.Combine(ToDirectory, file.Name));
                 }
                 result = true;
             }
             return result;
         }
 
-        public static void deleteFile(string FormDirectory, string Filter)
+        public static void deleteFile(string FromDirectory, string Filter)
         {
             // Creates the folder if missing so GetFiles does not throw.
-            if (!Directory.Exists(FormDirectory))
+            if (!Directory.Exists(FromDirectory))
             {
-                Directory.CreateDirectory(FormDirectory);
+                Directory.CreateDirectory(FromDirectory);
             }
-            string[] Files = Directory.GetFiles(FormDirectory, Filter);//找到这个目录下的所有文件
+            string[] Files = Directory.GetFiles(FromDirectory, Filter);//找到这个目录下的所有文件
             foreach (var item in Files)
             {
-                var File = new FileInfo(item);//获取文件的信息
-                File.Delete();
+                var file = new FileInfo(item);//获取文件的信息
+                file.Delete();
             }
         }
         public static MY_DB my_DB = new MY_DB();
